@@ -5,8 +5,7 @@ namespace DBPatcher
         static void Main(string[] args)
         {
             DataAccess dataAccess = new DataAccess();
-            // The result is ignored, so a failed conversion exits silently.
-            dataAccess.ChangeColumnType();
+            System.Console.WriteLine(dataAccess.ChangeColumnType() ? "TB_Visit.NextAppointment is now a Date column" : "TB_Visit.NextAppointment was not changed");
         }
     }
 }
