@@ -35,7 +35,7 @@ namespace DBPatcher
         {
             DataAccess dataAccess = Visits("(1, 'soon')");
             Assert.False(dataAccess.ChangeColumnType());
-            Assert.NotEqual("date", dataAccess.GetValue(ColumnType, "DATA_TYPE"));
+            Assert.Equal("character varying", dataAccess.GetValue(ColumnType, "DATA_TYPE"));
         }
 
         [Fact]
