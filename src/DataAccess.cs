@@ -58,6 +58,7 @@ namespace DBPatcher
             }
             catch (Exception)
             {
+                connection.Close();
                 return false;
             }
         }
@@ -78,6 +79,7 @@ namespace DBPatcher
             }
             catch (Exception)
             {
+                connection.Close();
                 throw;
             }
         }
@@ -87,15 +89,23 @@ namespace DBPatcher
             Connection();
             connection.Open();
             SqlCommand command = new SqlCommand(query, connection);
-            SqlDataReader reader = command.ExecuteReader();
-            // An empty result set yields an empty string rather than null.
-            string value = "";
-            if (reader.Read())
+            try
             {
-                value = reader[columnName].ToString().Trim();
+                SqlDataReader reader = command.ExecuteReader();
+                // An empty result set yields an empty string rather than null.
+                string value = "";
+                if (reader.Read())
+                {
+                    value = reader[columnName].ToString().Trim();
+                }
+                connection.Close();
+                return value;
             }
-            connection.Close();
-            return value;
+            catch (Exception)
+            {
+                connection.Close();
+                throw;
+            }
         }
 
 
@@ -104,17 +114,25 @@ namespace DBPatcher
             Connection();
             connection.Open();
             SqlCommand command = new SqlCommand(query, connection);
-            SqlDataReader reader = command.ExecuteReader();
-            // Only the presence of a first row matters; its values are not read.
-            if (reader.Read())
+            try
             {
-                connection.Close();
-                return true;
+                SqlDataReader reader = command.ExecuteReader();
+                // Only the presence of a first row matters; its values are not read.
+                if (reader.Read())
+                {
+                    connection.Close();
+                    return true;
+                }
+                else
+                {
+                    connection.Close();
+                    return false;
+                }
             }
-            else
+            catch (Exception)
             {
                 connection.Close();
-                return false;
+                throw;
             }
         }
     }
