@@ -52,7 +52,7 @@ namespace DBPatcher
             SqlCommand command = new SqlCommand(query, connection);
             try
             {
-                int rows = command.ExecuteNonQuery();
+                command.ExecuteNonQuery();
                 connection.Close();
                 return true;
             }
